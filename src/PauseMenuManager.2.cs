@@ -1,11 +1,6 @@
 using UnityEngine;
 
-public class PauseMenuManager : MonoBehaviour {
-
-	public static PauseMenuManager instance;
-	
-	public bool gamePaused;
-	public bool deathScreen;
+public partial class PauseMenuManager : MonoBehaviour {
 
 	private const string GameOverTitle = "FAILURE:\nWe have failed to defend Mars Base 002"; //<-- This is the title for our menu, this is also the default title
 	private const string PauseTitle = "Game Paused";
@@ -21,14 +16,10 @@ public class PauseMenuManager : MonoBehaviour {
 	
 	public GUIStyle gameOverMenuLabelSkin;
 	
-	void Start () {
-		instance = this;
-	}
-
 	/// <summary>
 	/// While paused, look and movement scripts are disabled and time is stopped.
 	/// </summary>
-	void Update ()
+	void UpdateWindowScripts ()
 	{
 		InitializeValues();
 		

@@ -4,7 +4,7 @@ using UnityEngine;
 /// Pauses by setting Time.timeScale to 0. Update still runs at scale 0, so touches keep being read
 /// while paused.
 /// </summary>
-public class PauseMenuManager : MonoBehaviour {
+public partial class PauseMenuManager : MonoBehaviour {
 
 	public static PauseMenuManager instance;
 	
@@ -113,5 +113,7 @@ public class PauseMenuManager : MonoBehaviour {
 			}
 
 		}
+
+		UpdateWindowScripts();
 	}
 }

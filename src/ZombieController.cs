@@ -9,7 +9,7 @@ public enum InfectedMovementState
 	Attacking,
 }
 
-public class InfectedController : MonoBehaviour
+public class ZombieController : MonoBehaviour
 {
 	private Transform playerTransform;
 
