@@ -52,6 +52,7 @@ namespace UnityEngine
 			PlayerPrefs.DeleteAll();
 			Physics.contacts.Clear();
 			Application.pending = null;
+			Application.loading = false;
 			Application.loadedLevel = 0;
 			Time.time = 0;
 			Time.timeScale = 1;
@@ -102,6 +103,7 @@ namespace UnityEngine
 				destroyQueue.Remove(due.Key);
 				Kill(due.Key);
 			}
+			Application.loading = Application.pending != null;
 		}
 
 		static void LoadLevel()
@@ -255,16 +257,17 @@ namespace UnityEngine
 	public static class Application
 	{
 		internal static string pending;
+		internal static bool loading;
 
 		public static int loadedLevel { get; internal set; }
 		public static string loadedLevelName { get { return Engine.levels[loadedLevel]; } }
 
-		/// <summary>True from the LoadLevel call to the end of that frame; the level loads at the start of the next.</summary>
-		public static bool isLoadingLevel { get { return pending != null; } }
+		/// <summary>True from the LoadLevel call to the end of the next frame, at whose start the level loads.</summary>
+		public static bool isLoadingLevel { get { return loading; } }
 		public static string unityVersion { get { return "4.6.9f1"; } }
 
-		public static void LoadLevel(string name) { pending = name; }
-		public static void LoadLevel(int index) { pending = Engine.levels[index]; }
+		public static void LoadLevel(string name) { pending = name; loading = true; }
+		public static void LoadLevel(int index) { LoadLevel(Engine.levels[index]); }
 		public static void Quit() { Engine.quit = true; }
 	}
 

@@ -43,6 +43,9 @@ namespace UnityEngine
 			if (!Engine.destroyQueue.TryGetValue(obj, out before) || due < before) Engine.destroyQueue[obj] = due;
 		}
 
+		/// <summary>The live components of a type, in creation order.</summary>
+		public static T[] FindObjectsOfType<T>() where T : Component { return Engine.Live<T>().ToArray(); }
+
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject ?? ((Component)target).gameObject;
