@@ -367,6 +367,7 @@ public class MainMenuManager : MonoBehaviour {
 							}
 							if(levelUnlocked04 == 1)
 							{
+								currentMap = map04Name;
 								levelHighlight01.transform.gameObject.SetActive(true);
 								levelHighlight02.transform.gameObject.SetActive(false);
 								levelHighlight03.transform.gameObject.SetActive(false);
