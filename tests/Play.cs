@@ -26,6 +26,14 @@ static class Play
 		return SurvivorController.instance;
 	}
 
+	/// <summary>An infected made from the wave's prefab, as GameManager makes it, started by one frame.</summary>
+	public static InfectedController Infected(float x, float y, float z)
+	{
+		GameObject go = (GameObject)Object.Instantiate(GameManager.instance.infectedPrefabs[0], new Vector3(x, y, z), Quaternion.identity);
+		Session.Frame();
+		return go.GetComponent<InfectedController>();
+	}
+
 	public static T Find<T>() where T : Component { return Object.FindObjectsOfType<T>().FirstOrDefault(); }
 
 	public static void Tap(GUIElement e) { Session.Run("tap " + Center(e)); }
