@@ -77,6 +77,7 @@ public class ZombieController : MonoBehaviour
 		
 		// Needs SurvivorController.instance already set, so the survivor's Start must run first.
 		playerTransform = SurvivorController.instance.transform;
+		LoadInfectedSettings();
 		targetDestination();
 	}
 	
@@ -116,8 +117,7 @@ public class ZombieController : MonoBehaviour
 		
 
 
-		// Only tagged Infected or InfectedCritical objects can activate, and AiController untags
-		// them when inactive.
+		// Only tagged Infected or InfectedCritical objects can activate.
 		if ((gameObject.tag != "Infected") && (gameObject.tag != "InfectedCritical"))
 		{
 			aiActivated = false;
@@ -146,11 +146,6 @@ public class ZombieController : MonoBehaviour
 			
 			if(gameObject.tag != "InfectedCritical")
 				gameObject.tag = "Infected";
-		}
-		
-		if(aiActivated == false)
-		{
-			gameObject.tag = "Untagged";
 		}
 	}
 
@@ -209,9 +204,7 @@ public class ZombieController : MonoBehaviour
             nextAttack = Time.time + 1f;
 
 						collision.transform.SendMessageUpwards("ApplySurvivorDamage", damage, SendMessageOptions.DontRequireReceiver);
-						// Operator precedence multiplies only this position by 50000 before the
-						// subtraction.
-						kekGus.AddForce(SurvivorController.instance.transform.position - transform.position * 50000, ForceMode.Impulse);
+						kekGus.AddForce((SurvivorController.instance.transform.position - transform.position) * 50000, ForceMode.Impulse);
         }
 	}
 
@@ -232,11 +225,12 @@ public class ZombieController : MonoBehaviour
 		switch(infectedMovementState)
 		{
 			case InfectedMovementState.Idle:
+				IdleController();
 				break;
 			
 			case InfectedMovementState.Limping:
 				
-				if (distanceToPlayer > distanceLimp && distanceToPlayer < distanceWalk)
+				if (distanceToPlayer < distanceLimp && distanceToPlayer > distanceWalk)
 					infectedMovementState = InfectedMovementState.Limping;
 				else 
 					IdleController();
@@ -245,7 +239,7 @@ public class ZombieController : MonoBehaviour
 			
 			case InfectedMovementState.Walking:
 			
-				if (distanceToPlayer > distanceWalk && distanceToPlayer < distanceRun)
+				if (distanceToPlayer < distanceWalk && distanceToPlayer > distanceRun)
 					infectedMovementState = InfectedMovementState.Walking;
 				else 
 					IdleController();
@@ -254,11 +248,11 @@ public class ZombieController : MonoBehaviour
 			
 			case InfectedMovementState.Running:
 			
-				// temp is set to 1, so Attacking ends as soon as Time.time passes 1.
-				if (distanceToPlayer > distanceRun && distanceToPlayer < distancePounce)
+				// The pounce that follows the run lasts one second.
+				if (distanceToPlayer < distanceRun && distanceToPlayer > distancePounce)
 				{
 					infectedMovementState = InfectedMovementState.Running;
-					temp = 1;
+					temp = Time.time + 1;
 				}
 				
 				else
@@ -281,15 +275,15 @@ public class ZombieController : MonoBehaviour
 	void IdleController()
 	{
 		//checks how close the enemy is and then sets the enemy to a movement state
-		if (distanceToPlayer > distanceLimp && distanceToPlayer < distanceWalk)
+		if (distanceToPlayer < distanceLimp && distanceToPlayer > distanceWalk)
 		{
 			infectedMovementState = InfectedMovementState.Limping;
 		}
-		else if(distanceToPlayer > distanceWalk && distanceToPlayer < distanceRun)
+		else if(distanceToPlayer < distanceWalk && distanceToPlayer > distanceRun)
 		{
 			infectedMovementState = InfectedMovementState.Walking;
 		}
-		else if(distanceToPlayer > distanceRun && distanceToPlayer < distancePounce)
+		else if(distanceToPlayer < distanceRun && distanceToPlayer > distancePounce)
 		{
 			//change to running state
 			infectedMovementState = InfectedMovementState.Running;

@@ -146,7 +146,7 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Walks straight to its destination while enabled, stopping at stoppingDistance.</summary>
+	/// <summary>Walks straight to its destination while enabled, stopping once within stoppingDistance.</summary>
 	public class NavMeshAgent : Behaviour
 	{
 		public Vector3 destination;
@@ -156,8 +156,7 @@ namespace UnityEngine
 		internal void Step()
 		{
 			Vector3 to = destination - transform.position;
-			float left = to.magnitude - stoppingDistance;
-			if (left > 0) transform.position = transform.position + to.normalized * Math.Min(speed * Time.deltaTime, left);
+			if (to.magnitude > stoppingDistance) transform.position = transform.position + to.normalized * Math.Min(speed * Time.deltaTime, to.magnitude);
 		}
 	}
 
