@@ -12,7 +12,7 @@ public class pbVersionBridge
 	/**
 	 * \brief The main version number.  For 4.4.2, would return 4.  For 5.0.0 returns 5.
 	 */
-	public static int GetMajorVersion() { return 0; }
+	public static int GetMajorVersion() { return int.Parse(Application.unityVersion.Split('.')[0]); }
 
 	/**
 	 * \brief Check if the environment is Unity v5 Pro.
