@@ -60,7 +60,8 @@ public static class Session
 		foreach (GUIElement e in UnityEngine.Object.FindObjectsOfType<GUIElement>())
 		{
 			GUIText text = e as GUIText;
-			lines.Add("  " + e.name + " " + e.GetScreenRect() + (text != null ? " \"" + text.text + "\"" : ""));
+			Texture art = text == null ? ((GUITexture)e).texture : null;
+			lines.Add("  " + e.name + " " + e.GetScreenRect() + (text != null ? " \"" + text.text + "\"" : art.name != e.name ? " " + art.name : ""));
 		}
 		lines.AddRange(Engine.drawn.Select(d => "  " + d));
 		if (Engine.sounds.Count > 0) lines.Add("  sounds: " + string.Join(", ", Engine.sounds));

@@ -30,10 +30,10 @@ public static class Scenes
 	static AudioClip Sound(string name) { return new AudioClip { name = name, length = 0.4f }; }
 
 	/// <summary>A GUITexture whose screen rect is x, y, width, height (pixels from the bottom left).</summary>
-	static GUITexture Button(string name, Transform parent, float x, float y, float width, float height)
+	static GUITexture Button(string name, Transform parent, float x, float y, float width, float height, string art = null)
 	{
 		GUITexture t = Make(name, parent).AddComponent<GUITexture>();
-		t.texture = Art(name);
+		t.texture = Art(art ?? name);
 		t.pixelInset = new Rect(x, y, width, height);
 		return t;
 	}
@@ -95,9 +95,9 @@ public static class Scenes
 		m.levelSet02.gameObject.SetActive(false);
 		// Level 4 takes level 1's place on page 2, and lights the first highlight.
 		m.level01Bttn = Button("Level01", m.levelSet01, 140, 420, 300, 160);
-		m.level02Bttn = Button("Level02Locked", m.levelSet01, 490, 420, 300, 160);
-		m.level03Bttn = Button("Level03Locked", m.levelSet01, 840, 420, 300, 160);
-		m.level04Bttn = Button("Level04Locked", m.levelSet02, 140, 420, 300, 160);
+		m.level02Bttn = Button("Level02", m.levelSet01, 490, 420, 300, 160, "Level02Locked");
+		m.level03Bttn = Button("Level03", m.levelSet01, 840, 420, 300, 160, "Level03Locked");
+		m.level04Bttn = Button("Level04", m.levelSet02, 140, 420, 300, 160, "Level04Locked");
 		m.level01Txt = Art("Level01");
 		m.level02Txt = Art("Level02");
 		m.level03Txt = Art("Level03");
