@@ -95,7 +95,6 @@ namespace UnityEngine
 			coroutines.RemoveAll(c => c.done);
 
 			drawn.Clear();
-			GUI.color = new Color(1, 1, 1, 1);
 			Broadcast("OnGUI");
 
 			foreach (KeyValuePair<Object, float> due in destroyQueue.Where(d => d.Value <= Time.time).ToList())
@@ -230,7 +229,7 @@ namespace UnityEngine
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
-	public enum KeyCode { None, Backspace, Return, Escape, Space }
+	public enum KeyCode { Backspace, Escape }
 
 	public struct Touch
 	{

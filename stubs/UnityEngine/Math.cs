@@ -19,7 +19,6 @@ namespace UnityEngine
 		public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
 		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
-		public override string ToString() { return string.Format("({0:F1}, {1:F1})", x, y); }
 	}
 
 	public struct Vector3
@@ -56,7 +55,6 @@ namespace UnityEngine
 		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
 		public static Vector3 operator *(float d, Vector3 a) { return a * d; }
 		public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
-		public override string ToString() { return string.Format("({0:F1}, {1:F1}, {2:F1})", x, y, z); }
 	}
 
 	public struct Quaternion
@@ -167,7 +165,6 @@ namespace UnityEngine
 
 		public static Color blue { get { return new Color(0, 0, 1, 1); } }
 		public static Color yellow { get { return new Color(1, 0.92f, 0.016f, 1); } }
-		public override string ToString() { return string.Format("RGBA({0}, {1}, {2}, {3})", r, g, b, a); }
 	}
 
 	public struct Rect
@@ -200,7 +197,7 @@ namespace UnityEngine
 		public static int Range(int min, int max) { return max <= min ? min : generator.Next(min, max); }
 
 		/// <summary>The maximum is included.</summary>
-		public static float Range(float min, float max) { return min + (float)generator.NextDouble() * (max - min); }
+		public static float Range(float min, float max) { return min + (float)(generator.Next(int.MaxValue) / (double)(int.MaxValue - 1)) * (max - min); }
 	}
 
 	public struct LayerMask

@@ -4,7 +4,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -61,8 +60,6 @@ namespace UnityEngine
 
 		public string tag = "Untagged";
 		public int layer;
-
-		public GameObject() : this("New Game Object") { }
 
 		public GameObject(string name)
 		{
