@@ -69,6 +69,7 @@ public class PauseTests
 		s.ApplySurvivorDamage(100);
 		Session.Frame();
 		Assert.DoesNotContain("button \"Awaken to the Real World\" [472, 306, 300, 40]", Engine.drawn);
+		Assert.Single(Engine.drawn, d => d.StartsWith("button \"Go to the Main Menu\""));
 		Assert.False(Pause().resumeButton.gameObject.activeSelf);
 		TapWindow("Awaken to the Hologram World");
 		Assert.Equal("DebugMainScene", Application.loadedLevelName);

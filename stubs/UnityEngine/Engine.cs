@@ -95,6 +95,7 @@ namespace UnityEngine
 			coroutines.RemoveAll(c => c.done);
 
 			drawn.Clear();
+			GUI.windows.Clear();
 			Broadcast("OnGUI");
 
 			foreach (KeyValuePair<Object, float> due in destroyQueue.Where(d => d.Value <= Time.time).ToList())

@@ -50,6 +50,9 @@ namespace UnityEngine
 
 		static Vector2 offset;
 
+		/// <summary>The window ids drawn in this frame: the engine keeps one window an id.</summary>
+		internal static readonly System.Collections.Generic.HashSet<int> windows = new System.Collections.Generic.HashSet<int>();
+
 		public static Color color { get; set; }
 
 		public static void DrawTexture(Rect position, Texture image)
@@ -57,9 +60,10 @@ namespace UnityEngine
 			Engine.drawn.Add("draw " + image.name + " " + position);
 		}
 
-		/// <summary>Runs the window's function with its controls placed relative to the window.</summary>
+		/// <summary>Runs the window's function with its controls placed relative to the window, once a frame for each id.</summary>
 		public static Rect Window(int id, Rect clientRect, WindowFunction func, string text, GUIStyle style)
 		{
+			if (!windows.Add(id)) return clientRect;
 			Vector2 outer = offset;
 			offset = outer + new Vector2(clientRect.x, clientRect.y);
 			func(id);
