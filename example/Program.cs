@@ -74,6 +74,7 @@ public static class Program
 {
 	public static void Main()
 	{
+		PlayerPrefs.KeepIn(System.IO.Path.Combine(AppContext.BaseDirectory, "PlayerPrefs.txt"));
 		Scenes.Start();
 		Session.Frame();
 		Console.WriteLine(Session.Screen());

@@ -1,8 +1,11 @@
 // Stand-in for the Unity player loop and its static services (Time, Input, Application,
 // PlayerPrefs, Screen, Debug, Gizmos). Engine is what the host calls: it registers levels, marks
-// prefabs, hands in touches and keys, and runs one frame per call.
+// prefabs, hands in touches and keys, and runs one frame per call. PlayerPrefs are kept in memory,
+// or in a file when the host names one.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 
@@ -274,13 +277,29 @@ namespace UnityEngine
 	public static class PlayerPrefs
 	{
 		static readonly Dictionary<string, object> values = new Dictionary<string, object>();
+		static string file;
 
 		public static int GetInt(string key) { object v; return values.TryGetValue(key, out v) && v is int ? (int)v : 0; }
 		public static float GetFloat(string key) { object v; return values.TryGetValue(key, out v) && v is float ? (float)v : 0; }
-		public static void SetInt(string key, int value) { values[key] = value; }
-		public static void SetFloat(string key, float value) { values[key] = value; }
+		public static void SetInt(string key, int value) { values[key] = value; Save(); }
+		public static void SetFloat(string key, float value) { values[key] = value; Save(); }
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
-		public static void DeleteAll() { values.Clear(); }
+		public static void DeleteAll() { values.Clear(); Save(); }
+
+		/// <summary>Keeps the values in this file, as Unity keeps them between launches: read now, written on each change.
+		/// One key a line: key, type and value, split by tabs.</summary>
+		public static void KeepIn(string path)
+		{
+			file = path;
+			if (!File.Exists(path)) return;
+			foreach (string[] p in File.ReadAllLines(path).Select(line => line.Split('\t')))
+				values[p[0]] = p[1] == "int" ? (object)int.Parse(p[2], CultureInfo.InvariantCulture) : float.Parse(p[2], CultureInfo.InvariantCulture);
+		}
+
+		static void Save()
+		{
+			if (file != null) File.WriteAllLines(file, values.Select(v => v.Key + "\t" + (v.Value is int ? "int" : "float") + "\t" + ((IFormattable)v.Value).ToString(null, CultureInfo.InvariantCulture)));
+		}
 	}
 
 	public static class Debug
