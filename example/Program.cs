@@ -2,6 +2,7 @@
 // of input runs as frames of 1/60 s; the screen is printed after each line.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 
@@ -53,7 +54,8 @@ public static class Session
 		held = held.Where(t => t.phase != TouchPhase.Ended).Select(t => new Touch { fingerId = t.fingerId, position = t.position, phase = TouchPhase.Stationary }).ToList();
 	}
 
-	/// <summary>The level, the visible GUI elements, what OnGUI drew in the last frame, the sounds since the last print.</summary>
+	/// <summary>The level, the visible GUI elements, what OnGUI drew in the last frame, what the camera sees
+	/// (the enabled cameras; the objects made while playing or tagged Infected), the sounds since the last print.</summary>
 	public static string Screen()
 	{
 		List<string> lines = new List<string> { "== " + Application.loadedLevelName };
@@ -64,6 +66,12 @@ public static class Session
 			lines.Add("  " + e.name + " " + e.GetScreenRect() + (text != null ? " \"" + text.text + "\"" : art.name != e.name ? " " + art.name : ""));
 		}
 		lines.AddRange(Engine.drawn.Select(d => "  " + d));
+		Func<float, string> n = v => (Math.Round(v, 1) + 0.0).ToString("0.0", CultureInfo.InvariantCulture);
+		Func<Vector3, string> at = v => "(" + n(v.x) + ", " + n(v.y) + ", " + n(v.z) + ")";
+		foreach (Camera c in UnityEngine.Object.FindObjectsOfType<Camera>().Where(c => c.enabled))
+			lines.Add("  camera " + at(c.transform.position) + " facing " + at(c.transform.forward) + " fov " + c.fieldOfView.ToString("0.#", CultureInfo.InvariantCulture));
+		foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null && (t.name.EndsWith("(Clone)") || t.tag == "Infected")))
+			lines.Add("  seen " + t.name + " " + at(t.position));
 		if (Engine.sounds.Count > 0) lines.Add("  sounds: " + string.Join(", ", Engine.sounds));
 		Engine.sounds.Clear();
 		return string.Join(Environment.NewLine, lines);
