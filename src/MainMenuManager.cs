@@ -346,6 +346,8 @@ public class MainMenuManager : MonoBehaviour {
 						if(forwardBttn.HitTest(i.position)){
 							MenuInputSound();
 							currentPage = 1;
+							levelSet01.transform.gameObject.SetActive(false);
+							levelSet02.transform.gameObject.SetActive(true);
 						}
 
 						if(backwardBttn.HitTest(i.position)){
@@ -382,6 +384,8 @@ public class MainMenuManager : MonoBehaviour {
 						if(backwardBttn.HitTest(i.position)){
 							MenuInputSound();
 							currentPage = 0;
+							levelSet01.transform.gameObject.SetActive(true);
+							levelSet02.transform.gameObject.SetActive(false);
 						}
 					}
 				}

@@ -101,11 +101,11 @@ public class SurvivorController : MonoBehaviour
 	#endregion
 
 	#region Unity Methods
-	private void Start()
+	private void Awake()
 	{
 	
-	// Other scripts read instance in their own Start and Update, so this must be set before they
-	// run.
+	// Other scripts read instance in their own Start and Update, so this is set in Awake, before
+	// any Start runs.
 	instance = this;
 		//update survivor alive status
 		alive = true;
@@ -130,13 +130,16 @@ public class SurvivorController : MonoBehaviour
 	//add fixed update controller
 	private void FixedUpdate()
 	{
-		// The float is compared exactly, so it must be set to exactly 0 or 1.
+		// The float is compared exactly, so it must be set to exactly 0 or 1. A switch cancels a
+		// reload in progress.
 		if (activeWeapon == 0) 
 		{
+			if (currentWeapon != WeaponList[0]) reloading = false;
 			currentWeapon = WeaponList[0];
 		}
 		else if (activeWeapon == 1)
 		{
+			if (currentWeapon != WeaponList[1]) reloading = false;
 			currentWeapon = WeaponList[1];
 		}
 

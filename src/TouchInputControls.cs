@@ -18,8 +18,8 @@ public class TouchInputControls : MonoBehaviour {
 	private Vector3 cameraVelocity;
 	private Vector3 velocity;
 
-	float rightFingerID;                // Finger IDs
-	float leftFingerID;
+	float rightFingerID = -1;           // Finger IDs
+	float leftFingerID = -1;
 	
 	Vector2 leftFingerCenter;       // Position of fingers on screen
 									// m means mouse
@@ -162,7 +162,7 @@ public class TouchInputControls : MonoBehaviour {
 				}
 			}
 			
-		if (touch.phase == TouchPhase.Moved)
+		if (touch.phase == TouchPhase.Moved || touch.phase == TouchPhase.Stationary)
 			{
 				if (touch.position.x < Screen.width / 2) // dragging left finger so left movement
 				{
@@ -225,7 +225,7 @@ public class TouchInputControls : MonoBehaviour {
 		// Pitch is held between -45 and 45 degrees.
 		rotationY = Mathf.Clamp (rotationY, minimumY, maximumY);
 		transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.Euler(0, originalRotation + rotationX, 0), 0.1f);
-		cameraPivot.localRotation = Quaternion.Slerp(cameraPivot.localRotation, Quaternion.Euler(cameraPivot.localRotation.x - rotationY, 0, 0), 0.1f);
+		cameraPivot.localRotation = Quaternion.Slerp(cameraPivot.localRotation, Quaternion.Euler(-rotationY, 0, 0), 0.1f);
 		
 		
 		moveDirection = thisTransform.TransformDirection(new Vector3(leftFingerInput.x, 0, leftFingerInput.y));

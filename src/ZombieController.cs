@@ -75,7 +75,7 @@ public class ZombieController : MonoBehaviour
 	void Start () 
 	{	
 		
-		// Needs SurvivorController.instance already set, so the survivor's Start must run first.
+		// Needs SurvivorController.instance, which the survivor sets in Awake.
 		playerTransform = SurvivorController.instance.transform;
 		LoadInfectedSettings();
 		targetDestination();

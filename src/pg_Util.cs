@@ -1,5 +1,6 @@
 using System.Linq;
 using System;
+using System.Globalization;
 using UnityEngine;
 
 public class pg_Util
@@ -16,6 +17,6 @@ public class pg_Util
 		if (arr.Length < 4)
 			return new Color(1f, 0f, 1f, 1f);
 		else
-			return new Color(float.Parse(arr[0]), float.Parse(arr[1]), float.Parse(arr[2]), float.Parse(arr[3]));
+			return new Color(float.Parse(arr[0], CultureInfo.InvariantCulture), float.Parse(arr[1], CultureInfo.InvariantCulture), float.Parse(arr[2], CultureInfo.InvariantCulture), float.Parse(arr[3], CultureInfo.InvariantCulture));
 	}
 }

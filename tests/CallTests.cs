@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -31,6 +32,12 @@ public class CallTests
 		Assert.Equal(new[] { 1, 0.5f, 0, 1 }, new[] { c.r, c.g, c.b, c.a });
 		c = pg_Util.ColorWithString("RGB(1, 0.5)");
 		Assert.Equal(new[] { 1f, 0, 1, 1 }, new[] { c.r, c.g, c.b, c.a });
+
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try { c = pg_Util.ColorWithString("RGBA(1, 0.5, 0, 1)"); }
+		finally { CultureInfo.CurrentCulture = culture; }
+		Assert.Equal(0.5f, c.g);
 	}
 
 	[Fact]

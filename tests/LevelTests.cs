@@ -29,8 +29,12 @@ public class LevelTests
 		Assert.Equal(0, s.transform.position.y);
 		Session.Run("down 1 900 300");
 		Session.Run("move 1 930 300");
+		Session.Run("wait 1");
+		Vector3 facing = s.transform.forward;
+		Session.Run("wait 1");
 		Session.Run("up 1");
 		Assert.NotEqual(0, s.transform.rotation.eulerAngles.y);
+		Assert.True((s.transform.forward - facing).magnitude < 0.01f);
 	}
 
 	[Fact]
@@ -145,6 +149,14 @@ public class LevelTests
 		Session.Frame();
 		Assert.Equal("Rifle", Touch.weaponNameHUD.text);
 		Assert.True(s.WeaponList[0].weaponTransform.gameObject.activeSelf);
+
+		s.WeaponList[0].currentMagazine = 20;
+		s.WeaponList[1].currentMagazine = 5;
+		Play.Tap(Touch.reloadButton);
+		Play.Tap(Touch.weaponNameHUD);
+		Session.Run("wait 1");
+		Assert.Equal(5, s.WeaponList[1].currentMagazine);
+		Assert.Equal(20, s.WeaponList[0].currentMagazine);
 	}
 
 	[Fact]

@@ -123,14 +123,14 @@ public class MenuTests
 		Session.Run("wait 0.1");
 		Play.Tap(m.level02Bttn);
 		Play.Tap(m.forwardBttn);
-		Play.Tap(m.level04Bttn);
 		Assert.True(m.levelSet02.gameObject.activeSelf);
 		Assert.False(m.levelSet01.gameObject.activeSelf);
+		Play.Tap(m.level04Bttn);
 		Assert.True(m.levelHighlight01.gameObject.activeSelf);
 		Assert.Equal("PH_ATRIUM", m.currentMap);
 		Play.Tap(m.backwardBttn);
-		Play.Tap(m.level02Bttn);
 		Assert.True(m.levelSet01.gameObject.activeSelf);
+		Play.Tap(m.level02Bttn);
 		Assert.Equal("PH_hallway", m.currentMap);
 	}
 

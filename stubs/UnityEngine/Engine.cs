@@ -72,6 +72,7 @@ namespace UnityEngine
 
 			List<MonoBehaviour> fresh = Behaviours(false);
 			foreach (MonoBehaviour b in fresh) b.started = true;
+			foreach (MonoBehaviour b in fresh) Call(b, "Awake", null);
 			foreach (MonoBehaviour b in fresh) Call(b, "OnEnable", null);
 			foreach (MonoBehaviour b in fresh) Call(b, "Start", null);
 
