@@ -10,7 +10,7 @@ public class SurvivorController : MonoBehaviour
 	
 	#region Variables
 	/// <summary>
-	/// Cached in Start; FixedUpdate reads its velocity every physics step, so the component must be
+	/// Cached in Awake; FixedUpdate reads its velocity every physics step, so the component must be
 	/// on the same object.
 	/// </summary>
 	private CharacterController characterController;
@@ -38,7 +38,7 @@ public class SurvivorController : MonoBehaviour
 	/// </summary>
 	public float activeWeapon = 0;
 	/// <summary>
-	/// Needs at least two entries: Start reads index 0 and WeaponSwitchController reads both 0 and
+	/// Needs at least two entries: Awake reads index 0 and WeaponSwitchController reads both 0 and
 	/// 1 every step.
 	/// </summary>
 	public List<WeaponInfo> WeaponList = new List<WeaponInfo>();
