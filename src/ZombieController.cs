@@ -37,7 +37,7 @@ public class ZombieController : MonoBehaviour
 	public float spottedTime;
 
 	public float nextAttack = 0;
-	public float temp;
+	public float pounceEndTime;
 
 	public int damage;
 	
@@ -88,7 +88,7 @@ public class ZombieController : MonoBehaviour
 		infectedRunSpeed = DifficultyManager.instance.defaultZombieRunSpeed;
 		pounceSpeed = DifficultyManager.instance.defaultZombiePounceSpeed;
 		damage = DifficultyManager.instance.defaultZombieDamage;
-		kekGus = playerTransform.rigidbody;
+		playerRigidbody = playerTransform.rigidbody;
 	}
 		
 	void Update () 
@@ -149,7 +149,7 @@ public class ZombieController : MonoBehaviour
 		}
 	}
 
-	public  Rigidbody kekGus;
+	public  Rigidbody playerRigidbody;
 
 	void Locomotion()
 	{
@@ -183,7 +183,7 @@ public class ZombieController : MonoBehaviour
 				break;
 			
 			case InfectedMovementState.Attacking:
-				PounceMoveForward(kekGus);
+				PounceMoveForward(playerRigidbody);
 				break;
 		}
 		
@@ -204,7 +204,7 @@ public class ZombieController : MonoBehaviour
             nextAttack = Time.time + 1f;
 
 						collision.transform.SendMessageUpwards("ApplySurvivorDamage", damage, SendMessageOptions.DontRequireReceiver);
-						kekGus.AddForce((SurvivorController.instance.transform.position - transform.position) * 50000, ForceMode.Impulse);
+						playerRigidbody.AddForce((SurvivorController.instance.transform.position - transform.position) * 50000, ForceMode.Impulse);
         }
 	}
 
@@ -252,7 +252,7 @@ public class ZombieController : MonoBehaviour
 				if (distanceToPlayer < distanceRun && distanceToPlayer > distancePounce)
 				{
 					infectedMovementState = InfectedMovementState.Running;
-					temp = Time.time + 1;
+					pounceEndTime = Time.time + 1;
 				}
 				
 				else
@@ -262,7 +262,7 @@ public class ZombieController : MonoBehaviour
 				
 			case InfectedMovementState.Attacking:
 							
-				if (temp < Time.time)
+				if (pounceEndTime < Time.time)
 				{
 					infectedMovementState = InfectedMovementState.Idle;
 				}

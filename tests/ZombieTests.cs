@@ -26,10 +26,10 @@ public class ZombieTests
 		for (int n = 0; n < 600 && SurvivorController.instance.survivorHealth == 100; n++) Session.Frame();
 		Assert.True(z.aiActivated);
 		Assert.Equal(90, SurvivorController.instance.survivorHealth);
-		Assert.InRange(z.kekGus.velocity.x, 50000 * 2.3f, 50000 * 2.8f);
+		Assert.InRange(z.playerRigidbody.velocity.x, 50000 * 2.3f, 50000 * 2.8f);
 		Assert.True(z.transform.forward.x > 0.99f);
 		Session.Run("wait 0.3");
-		Assert.InRange(z.kekGus.velocity.z, 14.9f, 15.1f);
+		Assert.InRange(z.playerRigidbody.velocity.z, 14.9f, 15.1f);
 
 		Vector3 at = z.transform.position;
 		z.ApplyDamage(100);
