@@ -20,9 +20,7 @@ public class pbVersionBridge
 	public static bool IsPro()
 	{
 		// Always reports false here, so callers take the non-Pro path.
-		bool pro = false;
-
-		return pro;
+		return false;
 	}
 
 	/**
