@@ -68,7 +68,7 @@ public static class Session
 		lines.AddRange(Engine.drawn.Select(d => "  " + d));
 		Func<float, string> n = v => (Math.Round(v, 1) + 0.0).ToString("0.0", CultureInfo.InvariantCulture);
 		Func<Vector3, string> at = v => "(" + n(v.x) + ", " + n(v.y) + ", " + n(v.z) + ")";
-		foreach (Camera c in UnityEngine.Object.FindObjectsOfType<Camera>().Where(c => c.enabled))
+		foreach (Camera c in UnityEngine.Object.FindObjectsOfType<Camera>())
 			lines.Add("  camera " + at(c.transform.position) + " facing " + at(c.transform.forward) + " fov " + c.fieldOfView.ToString("0.#", CultureInfo.InvariantCulture));
 		foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null && (t.name.EndsWith("(Clone)") || t.tag == "Infected")))
 			lines.Add("  seen " + t.name + " " + at(t.position));
